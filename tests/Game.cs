@@ -1,0 +1,67 @@
+// Plays the game on the example's scene, as the player does from the start command: a start with
+// or without a save, taps, frames, and a quit that writes the save for the next start.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Game
+{
+	static readonly string prefs = Path.Combine(Path.GetTempPath(), "shop-tests-" + Environment.ProcessId, "playerprefs.txt");
+
+	/// <summary>A new game: no save file, and the statics as a fresh process has them.</summary>
+	public static void New()
+	{
+		Environment.SetEnvironmentVariable("SHOP_PLAYERPREFS", prefs);
+		if (File.Exists(prefs)) File.Delete(prefs);
+		Start();
+	}
+
+	/// <summary>Quits, so the save is written, and starts again as a new process would.</summary>
+	public static void Restart()
+	{
+		Host.Quit();
+		Start();
+	}
+
+	static void Start()
+	{
+		foreach (Type t in typeof(HomeScript).Assembly.GetTypes().Where(t => t.TypeInitializer != null && !t.IsGenericTypeDefinition))
+			t.TypeInitializer.Invoke(null, null);
+		Host.Start();
+	}
+
+	public static void Tap(string name) => Assert.True(Host.Tap(name), "nothing to tap: " + name);
+
+	public static GameObject Find(string name) => Host.Find(name);
+
+	public static bool Shown(string name) => Host.Find(name) != null;
+
+	public static string Text(string name) => Host.Find(name)?.GetComponent<Text>().text;
+
+	public static T Script<T>(string name) where T : class => GameObject.Find(name).GetComponent<T>();
+
+	/// <summary>Runs frames until the condition holds, or the seconds are over; tells whether it held.</summary>
+	public static bool Until(Func<bool> condition, double seconds)
+	{
+		DateTime end = DateTime.Now.AddSeconds(seconds);
+		while (!condition())
+		{
+			if (DateTime.Now > end) return false;
+			Host.Frames(0);
+		}
+		return true;
+	}
+
+	/// <summary>Puts an item from stock on a counter through the item list.</summary>
+	public static void SetItem(string counter, string item)
+	{
+		Tap(counter);
+		Tap(item);
+		Tap("button_itemset");
+	}
+}

@@ -238,8 +238,8 @@ public class HomeScript : MonoBehaviour {
 				counter_num++;
 			}
 		}
-		if(PlayerPrefs.HasKey("OrderTime")){
-			ordertime = DateTime.Parse(PlayerPrefs.GetString("OrderTime"));
+		if(PlayerPrefs.HasKey("ordertime")){
+			ordertime = DateTime.Parse(PlayerPrefs.GetString("ordertime"));
 		} else {
 			ordertime = DateTime.Now;
 		}
@@ -818,7 +818,8 @@ public class HomeScript : MonoBehaviour {
 			int orderview = 0;
 			//依頼会の配列数確認
 			for(int i = OrderScript.order_itemtype_start_id; i < OrderScript.order_itemtype_end_id; i++){
-				if (!OrderScript.order_data [i].view_flag && !OrderScript.order_data [i].comp_flag) {
+				if (!OrderScript.order_data [i].view_flag && !OrderScript.order_data [i].comp_flag
+					&& Array.TrueForAll(HomeScript.counter_data, (counter) => counter.item_id != OrderScript.order_data [i].item)) {
 					orderview++;
 				}
 			}
@@ -826,8 +827,8 @@ public class HomeScript : MonoBehaviour {
 			if (orderview != 0) {
 				//ランダムー
 				int ri;
-				// This redraws until it finds an open order whose item id is not on any counter.
-				// If every open order's id is on a counter, the loop never ends.
+				// This redraws until it finds an open order whose item is not on any counter; the count
+				// above makes sure there is one.
 				for(;;){
 					ri = UnityEngine.Random.Range(OrderScript.order_itemtype_start_id, OrderScript.order_itemtype_end_id);
 					if ( ri >= OrderScript.order_itemtype_start_id && ri <= OrderScript.order_itemtype_end_id){
@@ -836,10 +837,7 @@ public class HomeScript : MonoBehaviour {
 							bool order_check_flag = true;
 							//for文でカウンターの状態に
 							foreach (CounterData counter in HomeScript.counter_data){
-								// This compares the order index ri against counter item ids, so
-								// the order's index must equal its item id for this check to match
-								// the item.
-								if(counter.item_id == ri){
+								if(counter.item_id == OrderScript.order_data [ri].item){
 									order_check_flag = false;
 								}
 							}

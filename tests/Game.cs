@@ -28,10 +28,11 @@ static class Game
 		Start();
 	}
 
-	static void Start()
+	/// <summary>Runs each static initializer of the game and the engine again, as a new process would.</summary>
+	static unsafe void Start()
 	{
 		foreach (Type t in typeof(HomeScript).Assembly.GetTypes().Where(t => t.TypeInitializer != null && !t.IsGenericTypeDefinition))
-			t.TypeInitializer.Invoke(null, null);
+			((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())();
 		Host.Start();
 	}
 

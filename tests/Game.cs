@@ -21,10 +21,13 @@ static class Game
 		Start();
 	}
 
-	/// <summary>Quits, so the save is written, and starts again as a new process would.</summary>
-	public static void Restart()
+	/// <summary>Quits, so the save is written, and starts again as a new process would; the keys given are first changed in the save.</summary>
+	public static void Restart(params (string key, string value)[] saved)
 	{
 		Host.Quit();
+		PlayerPrefs.Load();
+		foreach (var (key, value) in saved) PlayerPrefs.SetString(key, value);
+		PlayerPrefs.Write();
 		Start();
 	}
 
@@ -57,6 +60,9 @@ static class Game
 		}
 		return true;
 	}
+
+	/// <summary>An item's name in the game's language.</summary>
+	public static string Name(int item) => ManagerScript.setting_lang == 0 ? ManagerScript.item_data[item].name_jp : ManagerScript.item_data[item].name_en;
 
 	/// <summary>Puts an item from stock on a counter through the item list.</summary>
 	public static void SetItem(string counter, string item)

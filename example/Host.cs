@@ -37,16 +37,16 @@ public static class Host
 
 	/// <summary>The active object of that name, or whose path ends so; one that can be tapped comes first.</summary>
 	public static GameObject Find(string name) => EngineLoop.Scene()
-		.Where(g => g.activeInHierarchy && (g.name == name || Path(g).EndsWith("/" + name)))
+		.Where(g => g.activeInHierarchy && ("/" + Path(g)).EndsWith("/" + name))
 		.OrderBy(g => Tappable(g) ? 0 : 1).FirstOrDefault();
 
-	/// <summary>Taps an object, as the event system would, and runs a frame; false when nothing there can be tapped.</summary>
+	/// <summary>Taps an object, as the event system would, and runs the next frames; false when nothing there can be tapped.</summary>
 	public static bool Tap(string name)
 	{
 		GameObject g = Find(name);
 		if (g == null || !Tappable(g)) return false;
 		foreach (IPointerClickHandler handler in g.components.OfType<IPointerClickHandler>().ToList()) handler.OnPointerClick(new PointerEventData(null));
-		Frames(0);
+		Frames(0.05);
 		return true;
 	}
 

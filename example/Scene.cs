@@ -175,6 +175,7 @@ public static class Scene
 			GameObject shop = Node("Adventurerobj" + i, member, false, typeof(Button));
 			shop.GetComponent<Button>().onClick.AddListener(() => script.SelectAdventurer(shop));
 			GameObject field = Node("Adventurerobj" + i, area_member, false, typeof(Animator), typeof(AreaAdventurerObjScript));
+			field.GetComponent<AreaAdventurerObjScript>().Adventurer = adventurer;
 			foreach (GameObject g in new[] { shop, field })
 			{
 				Node("Adventurer", g, true, typeof(SkinnedMeshRenderer));

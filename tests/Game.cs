@@ -47,7 +47,7 @@ static class Game
 
 	public static string Text(string name) => Host.Find(name)?.GetComponent<Text>().text;
 
-	public static T Script<T>(string name) where T : class => GameObject.Find(name).GetComponent<T>();
+	public static T Script<T>(string name) where T : class => EngineLoop.Scene().First(g => g.name == name).GetComponent<T>();
 
 	/// <summary>Runs frames until the condition holds, or the seconds are over; tells whether it held.</summary>
 	public static bool Until(Func<bool> condition, double seconds)
@@ -61,8 +61,17 @@ static class Game
 		return true;
 	}
 
-	/// <summary>An item's name in the game's language.</summary>
-	public static string Name(int item) => ManagerScript.setting_lang == 0 ? ManagerScript.item_data[item].name_jp : ManagerScript.item_data[item].name_en;
+	/// <summary>Completes the achievement orders that unlock the adventurer, studio and room buttons.</summary>
+	public static void Unlock()
+	{
+		ManagerScript.item_set_count = ManagerScript.item_shop_sold_count = ManagerScript.adventurer_request_count = ManagerScript.adventurer_receipt_count = ManagerScript.studio_make_recipe_count = 1;
+		Assert.True(Until(() => Find("button_room").GetComponent<Button>().interactable, 2));
+	}
+
+	/// <summary>The text in the game's language.</summary>
+	public static string Say(string ja, string en) => ManagerScript.setting_lang == 0 ? ja : en;
+
+	public static string Name(int item) => Say(ManagerScript.item_data[item].name_jp, ManagerScript.item_data[item].name_en);
 
 	/// <summary>Puts an item from stock on a counter through the item list.</summary>
 	public static void SetItem(string counter, string item)

@@ -41,7 +41,7 @@ public class TimedOrderTests
 	}
 
 	[Fact]
-	public void With_every_open_order_on_a_counter_the_frames_go_on_and_no_order_comes()
+	public async Task With_every_open_order_on_a_counter_the_frames_go_on_and_no_order_comes()
 	{
 		Game.New();
 		Game.SetItem("Counter00", "herb");
@@ -49,7 +49,7 @@ public class TimedOrderTests
 		Home.ordertime = DateTime.Now.AddMinutes(-31);
 
 		Task frames = Task.Run(() => Host.Frames(0.5));
-		Assert.True(frames.Wait(TimeSpan.FromSeconds(10)), "the frames stopped");
+		Assert.True(await Task.WhenAny(frames, Task.Delay(10000)) == frames, "the frames stopped");
 		Assert.False(Game.Shown("order_message"));
 	}
 }

@@ -44,11 +44,11 @@ public static class Scene
 
 	static GameObject Trigger(string name, GameObject parent, Vector3 position, string tag = "Untagged")
 	{
-		GameObject g = Node(name, parent, true, typeof(Collider));
+		GameObject g = Node(name, parent, true, typeof(SphereCollider));
 		g.transform.localPosition = position;
 		g.tag = tag;
-		g.GetComponent<Collider>().isTrigger = true;
-		g.GetComponent<Collider>().radius = 0.3f;
+		g.GetComponent<SphereCollider>().isTrigger = true;
+		g.GetComponent<SphereCollider>().radius = 0.3f;
 		return g;
 	}
 
@@ -302,9 +302,9 @@ public static class Scene
 		for (int i = 0; i < 7; i++)
 		{
 			// Customers wait out of sight until their Start puts them at the floor's entrance.
-			GameObject customer = Node("customer" + i, null, true, typeof(CustomerScript), typeof(Collider));
+			GameObject customer = Node("customer" + i, null, true, typeof(CustomerScript), typeof(SphereCollider));
 			customer.transform.localPosition = new Vector3(0f, -10f, 0f);
-			customer.GetComponent<Collider>().radius = 0.2f;
+			customer.GetComponent<SphereCollider>().radius = 0.2f;
 			customer.GetComponent<CustomerScript>().want = 100;
 			EngineLoop.RegisterResource("Customer/customer" + i, customer);
 		}

@@ -26,7 +26,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => $"({x:F1}, {y:F1})";
 	}
 
 	public struct Vector3
@@ -47,7 +46,6 @@ namespace UnityEngine
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
-		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 	}
 
 	public struct Quaternion
@@ -451,14 +449,12 @@ namespace UnityEngine
 	{
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetBool(string name, bool value) => bools[name] = value;
-		public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool isPlaying;
-		public void Play() => isPlaying = clip != null;
+		public void Play() {}
 		public void PlayOneShot(AudioClip clip) {}
 	}
 
@@ -467,10 +463,13 @@ namespace UnityEngine
 		public static float volume = 1f;
 	}
 
-	/// <summary>A trigger's or a moving body's sphere; OnTriggerEnter is sent once per entry.</summary>
+	/// <summary>A trigger or a moving body; OnTriggerEnter is sent once per entry.</summary>
 	public class Collider : Component
 	{
 		public bool isTrigger;
+	}
+	public class SphereCollider : Collider
+	{
 		public float radius = 0.5f;
 	}
 
@@ -579,13 +578,15 @@ namespace UnityEngine
 			return true;
 		}
 
+		static float Radius(Collider c) => c is SphereCollider s ? s.radius : 0f;
+
 		static void Physics()
 		{
 			List<Collider> all = Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			foreach (Collider body in all.Where(c => !c.isTrigger))
 				foreach (Collider trigger in all.Where(c => c.isTrigger))
-					if (Vector3.Distance(body.transform.position, trigger.transform.position) <= body.radius + trigger.radius) now.Add((body, trigger));
+					if (Vector3.Distance(body.transform.position, trigger.transform.position) <= Radius(body) + Radius(trigger)) now.Add((body, trigger));
 			foreach (var pair in now.Where(p => !touching.Contains(p)).ToList())
 			{
 				foreach (MonoBehaviour b in pair.Item1.gameObject.components.OfType<MonoBehaviour>().ToList()) if (b.on) Send(b, "OnTriggerEnter", pair.Item2);

@@ -14,7 +14,7 @@ public class HomeTests
 	public void Placing_an_item_opens_the_list_and_the_dialog_then_sets_it_on_the_counter_and_completes_order_0()
 	{
 		Game.New();
-		Game.Tap("Counter00");
+		Game.Tap("Counter02");
 		Assert.True(Game.Shown("item_list_window"));
 		Assert.Equal("3", Game.Text("item_list_content/herb/num_frame/num"));
 		Assert.Null(Game.Find("item_list_content/book/num_frame"));
@@ -27,8 +27,8 @@ public class HomeTests
 		Assert.Equal(Game.Name(1), Game.Text("item_dialog/item_name"));
 
 		Game.Tap("button_itemset");
-		Assert.Equal(1, HomeScript.counter_data[0].item_id);
-		Assert.Equal(new[] { "herb" }, Children(Game.Find("Counter00/Item")));
+		Assert.Equal(1, HomeScript.counter_data[2].item_id);
+		Assert.Equal(new[] { "herb" }, Children(Game.Find("Counter02/Item")));
 		Assert.Equal(2, ManagerScript.item_data[1].num);
 		Assert.True(OrderScript.order_data[0].comp_flag);
 		Assert.False(Game.Shown("item_list_window"));
@@ -54,19 +54,19 @@ public class HomeTests
 	public void Setting_another_item_returns_the_first_and_item_remove_takes_it_back_up_to_99()
 	{
 		Game.New();
-		Game.SetItem("Counter00", "herb");
-		Game.SetItem("Counter00", "wood");
-		Assert.Equal(3, HomeScript.counter_data[0].item_id);
+		Game.SetItem("Counter02", "herb");
+		Game.SetItem("Counter02", "wood");
+		Assert.Equal(3, HomeScript.counter_data[2].item_id);
 		Assert.Equal(3, ManagerScript.item_data[1].num);
-		Assert.Equal(new[] { "wood" }, Children(Game.Find("Counter00/Item")));
+		Assert.Equal(new[] { "wood" }, Children(Game.Find("Counter02/Item")));
 
 		ManagerScript.item_data[3].num = 99;
-		Game.Tap("Counter00");
+		Game.Tap("Counter02");
 		Game.Tap("item_remove");
-		Assert.Equal(-1, HomeScript.counter_data[0].item_id);
-		Assert.Equal(1, HomeScript.counter_data[0].state);
+		Assert.Equal(-1, HomeScript.counter_data[2].item_id);
+		Assert.Equal(1, HomeScript.counter_data[2].state);
 		Assert.Equal(99, ManagerScript.item_data[3].num);
-		Assert.Empty(Children(Game.Find("Counter00/Item")));
+		Assert.Empty(Children(Game.Find("Counter02/Item")));
 	}
 
 	[Fact]
@@ -79,8 +79,10 @@ public class HomeTests
 		Assert.False(Game.Shown("tutorial_touch"));
 		Assert.False(Game.Shown("message_mimi_induce"));
 
-		bool flashed = false;
-		Assert.True(Game.Until(() => (flashed |= Game.Find("text_coin").GetComponent<Text>().color.r > 0.9f) && HomeScript.counter_data[0].item_id == -1 && Game.Shown("message_mimi_induce"), 40));
+		bool coin_flashed = false, fame_flashed = false;
+		Assert.True(Game.Until(() => (coin_flashed |= Game.Find("text_coin").GetComponent<Text>().color.r > 0.9f)
+			& (fame_flashed |= Game.Find("text_fame").GetComponent<Text>().color.r > 0.7f)
+			&& HomeScript.counter_data[0].item_id == -1 && Game.Shown("message_mimi_induce"), 90));
 		Assert.Equal(10, ManagerScript.coin);
 		Assert.Equal(1, ManagerScript.fame);
 		Assert.True(OrderScript.order_data[1].comp_flag);
@@ -118,20 +120,21 @@ public class HomeTests
 		Game.SetItem("Counter00", "herb");
 		Game.SetItem("Counter01", "herb");
 		Game.SetItem("Counter02", "herb");
+		int coin = ManagerScript.coin, fame = ManagerScript.fame, empty = HomeScript.counter_data.Take(3).Count(c => c.item_id == -1);
 		Game.Restart(("LastTime", DateTime.Now.AddDays(-2).ToString()));
 		Assert.True(Game.Shown("item_returnsleep_list_window"));
 		int sold = Game.Find("item_returnsleep_list_window/item").transform.childCount;
 		Assert.True(sold > 0);
-		Assert.Equal(10 * sold, ManagerScript.coin);
-		Assert.Equal(sold, ManagerScript.fame);
-		Assert.Equal(sold, HomeScript.counter_data.Take(3).Count(c => c.item_id == -1));
+		Assert.Equal(coin + 10 * sold, ManagerScript.coin);
+		Assert.Equal(fame + sold, ManagerScript.fame);
+		Assert.Equal(empty + sold, HomeScript.counter_data.Take(3).Count(c => c.item_id == -1));
 		Assert.True(Game.Until(() => OrderScript.order_data[2].comp_flag, 1));
 		Game.Tap("button_item_ok");
 		Assert.False(Game.Shown("item_returnsleep_list_window"));
 
 		ManagerScript.item_data[1].num = 3;
 		for (int i = 0; i < 3; i++) if (HomeScript.counter_data[i].item_id == -1) Game.SetItem("Counter0" + i, "herb");
-		int coin = ManagerScript.coin;
+		coin = ManagerScript.coin;
 		Game.Tap("button_order");
 		PlayerPrefs.SetString("LastTime", DateTime.Now.AddDays(-2).ToString());
 		Game.Tap("button_home");

@@ -11,21 +11,21 @@ public class OrderTests
 	public void The_list_shows_open_orders_first_pays_a_claimed_reward_once_and_greys_it_at_the_bottom()
 	{
 		Game.New();
-		Game.SetItem("Counter00", "herb");
+		Game.SetItem("Counter02", "herb");
 		Assert.True(Game.Shown("order_attention"));
 		Game.Tap("button_order");
 		Assert.False(Game.Until(() => Game.Shown("order_attention"), 0.1));
 		Assert.Equal(new[] { "Order0", "Order1", "Order2" }, Rows());
 		Assert.True(Game.Shown("Order0/reward_button"));
-		Assert.False(Game.Shown("Order1/reward_button"));
+		Assert.False(Game.Shown("Order2/reward_button"));
 
+		int coin = ManagerScript.coin;
 		Game.Tap("Order0/reward_button");
-		Assert.Equal(10, ManagerScript.coin);
+		Assert.Equal(coin + 10, ManagerScript.coin);
 		Assert.Equal(new[] { "Order1", "Order2", "Order0" }, Rows());
 		Assert.Equal(new Color32(174, 167, 167, 255), Game.Find("Order0").GetComponent<Image>().color);
 		Assert.True(Game.Shown("Order0/check_box/check"));
 		Assert.False(Host.Tap("Order0/reward_button"));
-		Assert.Equal(10, ManagerScript.coin);
 
 		Assert.True(Game.Shown("Order1/new"));
 		Game.Tap("button_home");

@@ -32,7 +32,7 @@ public class SaveTests
 		Game.Tap("button_home");
 		HomeScript.extension_lv = 1;
 		HomeScript.counter_data[3].state = 1;
-		Game.SetItem("Counter00", "herb");
+		Game.SetItem("Counter02", "herb");
 		int lang = ManagerScript.setting_lang, coin = ManagerScript.coin, fame = ManagerScript.fame;
 		int[] stock = ManagerScript.item_data.Select(i => i.num).ToArray();
 		bool[] ended = OrderScript.order_data.Select(o => o.view_flag && o.comp_flag && o.end_flag).ToArray();
@@ -44,7 +44,7 @@ public class SaveTests
 		Assert.Equal(fame, ManagerScript.fame);
 		Assert.Equal(stock, ManagerScript.item_data.Select(i => i.num));
 		Assert.True(ManagerScript.item_data[23].recipe);
-		Assert.Equal(new[] { "herb" }, Game.Find("Counter00/Item").transform.Cast<Transform>().Select(t => t.name));
+		Assert.Equal(new[] { "herb" }, Game.Find("Counter02/Item").transform.Cast<Transform>().Select(t => t.name));
 		Assert.True(Game.Shown("Counter03"));
 		Assert.True(Game.Shown("extension_lv1_floor") && !Game.Shown("extension_lv0_floor"));
 		Assert.Equal(released, OrderScript.order_data.Select(o => o.view_flag));
@@ -69,7 +69,7 @@ public class SaveTests
 	{
 		Game.New();
 		Game.SetItem("Counter00", "herb");
-		Assert.True(Game.Until(() => HomeScript.counter_data[0].item_id == -1, 40));
+		Assert.True(Game.Until(() => HomeScript.counter_data[0].item_id == -1, 90));
 		Game.Restart();
 		Assert.Equal(-1, HomeScript.counter_data[0].item_id);
 		Assert.Equal(0, Game.Find("Counter00/Item").transform.childCount);

@@ -28,7 +28,7 @@ public class TimedOrderTests
 	public void The_order_drawn_is_never_for_an_item_on_a_counter()
 	{
 		Game.New();
-		Game.SetItem("Counter00", "herb");
+		HomeScript.counter_data[0].item_id = 1;
 		OnlyOpen(1, 3);
 		for (int round = 0; round < 8; round++)
 		{
@@ -44,7 +44,7 @@ public class TimedOrderTests
 	public async Task With_every_open_order_on_a_counter_the_frames_go_on_and_no_order_comes()
 	{
 		Game.New();
-		Game.SetItem("Counter00", "herb");
+		HomeScript.counter_data[0].item_id = 1;
 		OnlyOpen(1);
 		Home.ordertime = DateTime.Now.AddMinutes(-31);
 

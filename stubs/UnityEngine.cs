@@ -318,7 +318,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public string tag => gameObject.tag;
 		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 		internal virtual Component CloneFor(GameObject g)
 		{

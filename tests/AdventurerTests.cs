@@ -49,7 +49,7 @@ public class AdventurerTests
 		Assert.True(Game.Until(() => OrderScript.order_data[3].comp_flag, 1));
 
 		Game.Tap("AreaAdventurerMember/Adventurerobj1");
-		Assert.Contains(":9:5", Game.Text("area_adventurer_time"));
+		Assert.Contains(Game.Say("9分5", ":9:5"), Game.Text("area_adventurer_time"));
 		Game.Tap("button_area_adventurer_close");
 		Assert.False(Game.Shown("select_area_adventurer"));
 

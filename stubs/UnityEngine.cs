@@ -286,7 +286,7 @@ namespace UnityEngine
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
 						object v = f.GetValue(c);
-						if (v != null && f.Name != "<gameObject>k__BackingField" && map.TryGetValue(v, out object nv)) f.SetValue(c, nv);
+						if (v != null && map.TryGetValue(v, out object nv)) f.SetValue(c, nv);
 						else if (v is Events.UnityEventBase e) f.SetValue(c, e.Copy());
 					}
 			foreach (GameObject g in EngineLoop.Tree(copy)) EngineLoop.Refresh(g);
@@ -573,7 +573,8 @@ namespace UnityEngine
 		internal static bool Step(Coroutine c)
 		{
 			if (!c.routine.MoveNext()) return false;
-			c.resume_at = Time.time + (c.routine.Current is WaitForSeconds w ? w.seconds : 0f) + (c.routine.Current is WaitForSeconds ? 0f : 1e-6f);
+			// A WaitForSeconds resumes that much later; anything else on the next frame.
+			c.resume_at = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : Time.time + 1e-6f;
 			return true;
 		}
 

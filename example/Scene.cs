@@ -35,9 +35,9 @@ public static class Scene
 		return g;
 	}
 
-	static GameObject Stars(string name, GameObject parent, int count, string text)
+	static GameObject Stars(string name, GameObject parent, int count)
 	{
-		GameObject g = Label(name, parent, text);
+		GameObject g = Label(name, parent);
 		for (int i = 0; i < count; i++) Label("star" + i, g, "★", false);
 		return g;
 	}
@@ -144,7 +144,7 @@ public static class Scene
 		Label("item_name", item_dialog);
 		Ui("item_icon", item_dialog, true, typeof(Image));
 		Label("item_price", item_dialog);
-		Stars("item_popularity", item_dialog, 5, "");
+		Stars("item_popularity", item_dialog, 5);
 		Btn("button_itemset", item_dialog, () => script.ItemSet());
 		Btn("button_itemdialog_close", item_dialog, () => script.ButtonItemDialogClosePush());
 		GameObject returnsleep = Ui("item_returnsleep_list_window", home, false);
@@ -195,7 +195,7 @@ public static class Scene
 		Label("adventurer_name", window);
 		GameObject area_map = Ui("adventure_area_map", window);
 		for (int i = 0; i < AdventurerScript.maxarea; i++) Ui("area_minimap_" + i, area_map, false, typeof(Image));
-		Stars("adventure_collectingability", window, 3, "");
+		Stars("adventure_collectingability", window, 3);
 		Label("adventurer_coin", window);
 		GameObject map_select = Ui("map_select", window);
 		GameObject map_point_layer = Ui("map_point_layer", map_select);

@@ -380,7 +380,7 @@ public class OrderScript : MonoBehaviour {
 					orderdetail.transform.FindChild("check_box").transform.FindChild("check").transform.gameObject.SetActive(false);	//チェック
 				}
 				//オーダー新規取得時new更新
-				GameObject newobj = order_list_content.transform.FindChild("Order"+i).transform.FindChild("new").gameObject;
+				GameObject newobj = orderdetail.transform.FindChild("new").gameObject;
 				// The "new" marker follows new_flag, which is set whenever an order is released or
 				// completed.
 				if( order_data[i].new_flag == true ) {
@@ -434,7 +434,7 @@ public class OrderScript : MonoBehaviour {
 					orderdetail.transform.FindChild("check_box").transform.FindChild("check").transform.gameObject.SetActive(true);	//チェック
 				}
 				//オーダー新規取得時new更新
-				GameObject newobj = order_list_content.transform.FindChild("Order"+i).transform.FindChild("new").gameObject;
+				GameObject newobj = orderdetail.transform.FindChild("new").gameObject;
 				// Claimed orders never show the "new" marker.
 				newobj.SetActive(false );
 				count ++;

@@ -18,6 +18,10 @@ public class OrderTests
 		Assert.Equal(new[] { "Order0", "Order1", "Order2" }, Rows());
 		Assert.True(Game.Shown("Order0/reward_button"));
 		Assert.False(Game.Shown("Order2/reward_button"));
+		Assert.True(Game.Shown("Order1/new"));
+		Game.Tap("button_home");
+		Game.Tap("button_order");
+		Assert.False(Game.Shown("Order1/new"));
 
 		int coin = ManagerScript.coin;
 		Game.Tap("Order0/reward_button");
@@ -26,11 +30,7 @@ public class OrderTests
 		Assert.Equal(new Color32(174, 167, 167, 255), Game.Find("Order0").GetComponent<Image>().color);
 		Assert.True(Game.Shown("Order0/check_box/check"));
 		Assert.False(Host.Tap("Order0/reward_button"));
-
-		Assert.True(Game.Shown("Order1/new"));
-		Game.Tap("button_home");
-		Game.Tap("button_order");
-		Assert.False(Game.Shown("Order1/new"));
+		Assert.All(Rows(), row => Assert.Equal(OrderScript.order_data[int.Parse(row.Substring(5))].new_flag, Game.Shown(row + "/new")));
 	}
 
 	[Fact]

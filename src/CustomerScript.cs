@@ -153,7 +153,6 @@ public class CustomerScript : MonoBehaviour {
 					HomeScript.counter_data[counter_id].item_id = -1;
 					//カウンター状態を戻す
 					HomeScript.counter_data[counter_id].state = 1;
-					managerobject.GetComponent<ManagerScript>().DataSaveHomeScript();
 
 					//プレイヤーにアイテム購入した事を画面で見せる
 					GameObject Coin = (GameObject)Instantiate(Resources.Load("Other/coin",typeof(GameObject))) as GameObject;

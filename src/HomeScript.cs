@@ -893,6 +893,7 @@ public class HomeScript : MonoBehaviour {
 			}
 		}
 		select_counter = -1;
+		managerobject.GetComponent<ManagerScript>().DataSaveHomeScript();
 		item_dialog.SetActive (false);
 		select_item_num = -1;
         //最終アプリ使用時間をセーブする

@@ -69,9 +69,12 @@ public class SaveTests
 	{
 		Game.New();
 		Game.SetItem("Counter00", "herb");
-		Assert.True(Game.Until(() => HomeScript.counter_data[0].item_id == -1, 90));
+		Game.SetItem("Counter01", "wood");
+		Game.Tap("Counter00");
+		Assert.True(Game.Until(() => HomeScript.counter_data[1].item_id == -1, 90));
 		Game.Restart();
-		Assert.Equal(-1, HomeScript.counter_data[0].item_id);
-		Assert.Equal(0, Game.Find("Counter00/Item").transform.childCount);
+		Assert.Equal(-1, HomeScript.counter_data[1].item_id);
+		Assert.Equal(0, Game.Find("Counter01/Item").transform.childCount);
+		Assert.Equal(2, HomeScript.counter_data[0].state);
 	}
 }

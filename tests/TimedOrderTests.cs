@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using UnityEngine;
 using Xunit;
 
 public class TimedOrderTests
@@ -18,8 +17,7 @@ public class TimedOrderTests
 	public void An_order_comes_at_a_start_when_the_saved_order_time_is_over_30_minutes_old()
 	{
 		Game.New();
-		PlayerPrefs.SetString("ordertime", DateTime.Now.AddMinutes(-31).ToString());
-		Game.Restart();
+		Game.Restart(("ordertime", DateTime.Now.AddMinutes(-31).ToString()));
 
 		Assert.True(Game.Until(() => Game.Shown("order_message"), 2));
 	}

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI, event and event-system API (UnityEngine.UI, UnityEngine.Events,
-// UnityEngine.EventSystems), with only what src/ calls. Nothing is drawn: the graphics keep the
-// text, sprite and colour the scripts set. A button's onClick runs only while it is active, enabled
-// and interactable.
+// UnityEngine.EventSystems), with only what src/ and the example's scene and host call. Nothing is
+// drawn: the graphics keep the text, sprite and colour the scripts set. A button's onClick runs only
+// while it is active, enabled and interactable.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -32,7 +32,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEvent<T0> : UnityEventBase
 	{
 		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-		public void AddListener(UnityAction<T0> call) => calls.Add(call);
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
 		internal override UnityEventBase Copy()
 		{

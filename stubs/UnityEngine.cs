@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine API (UnityEngine), not the engine itself: only the types and members
-// that the scripts in src/ call. Drawing, sound and animation draw and play nothing; they keep the
+// that the scripts in src/ and the example's scene and host call (EngineLoop, RegisterResource, the
+// colliders' settings among them). Drawing, sound and animation draw and play nothing; they keep the
 // values the scripts set. Objects, hierarchy, messages, coroutines, destroy, triggers and
 // PlayerPrefs act as Unity does. EngineLoop is the host's side: it loads a scene, runs the frames
 // and quits.
@@ -25,7 +26,6 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
-		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 	}
 
 	public struct Vector3
@@ -39,7 +39,6 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this * (1f / m) : zero; } }
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -138,7 +137,6 @@ namespace UnityEngine
 	{
 		internal static System.Random rng = new System.Random();
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 	}
 
 	public static class Input
@@ -220,7 +218,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public string tag = "Untagged";
 
-		public GameObject(string name) : this(name, new Type[0]) {}
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -264,13 +261,6 @@ namespace UnityEngine
 			foreach (GameObject root in EngineLoop.roots.ToList())
 			{
 				if (!root.activeInHierarchy) continue;
-				if (name.Contains('/'))
-				{
-					int slash = name.IndexOf('/');
-					Transform t = root.name == name.Substring(0, slash) ? root.transform.Find(name.Substring(slash + 1)) : null;
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					continue;
-				}
 				GameObject found = EngineLoop.Tree(root).FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 				if (found != null) return found;
 			}
@@ -446,8 +436,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public void SetBool(string name, bool value) => bools[name] = value;
+		public void SetBool(string name, bool value) {}
 	}
 
 	public class AudioSource : Behaviour

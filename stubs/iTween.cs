@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeOutExpo, easeOutBack, easeOutQuad, easeInQuad, easeOutBounce }
+	public enum EaseType { easeOutExpo, easeOutBack, easeOutQuad, easeInQuad, easeOutBounce }
 
 	string kind;
 	Hashtable args;
@@ -89,7 +89,6 @@ public class iTween : MonoBehaviour
 	{
 		switch (ease)
 		{
-			case EaseType.linear: return t;
 			case EaseType.easeOutBack: { float s = 1.70158f; t -= 1; return t * t * ((s + 1) * t + s) + 1; }
 			case EaseType.easeOutQuad: return -t * (t - 2);
 			case EaseType.easeInQuad: return t * t;

@@ -247,7 +247,7 @@ namespace UnityEngine
 				// Unity's serializer makes public or [SerializeField] fields of [Serializable] classes.
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.FieldType.IsClass && f.FieldType.IsSerializable
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.FieldType.IsClass && f.FieldType.IsDefined(typeof(SerializableAttribute), false)
 						&& f.FieldType.GetConstructor(Type.EmptyTypes) != null && f.GetValue(c) == null)
 						f.SetValue(c, Activator.CreateInstance(f.FieldType));
 				}

@@ -507,6 +507,7 @@ public class AdventurerScript : MonoBehaviour
 			select_area_adventurer_window_pos.transform.parent = obj.transform;
 			select_area_adventurer_window_pos.transform.localPosition  = new Vector3( 0.0f, 4.0f, 0.0f );
 			select_area_adventurer.transform.position = RectTransformUtility.WorldToScreenPoint(maincamera, select_area_adventurer_window_pos.transform.position);
+			Destroy(select_area_adventurer_window_pos);
 		}
 		au.PlayOneShot(button_push_sound);
 	}
@@ -583,7 +584,7 @@ public class AdventurerScript : MonoBehaviour
 		{
 			if ( a.state == 0 && a.release_fame <= ManagerScript.fame)
 			{
-				a.setstate(1);
+				adventurer_data[a.id].setstate(1);
 				AdventurerMember.transform.FindChild("Adventurerobj" + a.id.ToString() ).gameObject.SetActive(true);
 			}
 
@@ -683,6 +684,7 @@ public class AdventurerScript : MonoBehaviour
 		select_adventurer_window_pos.transform.parent = AdventurerMemberobj_adventurerid.transform;
 		select_adventurer_window_pos.transform.localPosition  = new Vector3( 0.0f, 5.0f, 0.0f );
 		select_adventurer_window.transform.position = RectTransformUtility.WorldToScreenPoint(maincamera, select_adventurer_window_pos.transform.position);
+		Destroy(select_adventurer_window_pos);
 
 		if ( ManagerScript.setting_lang == 0 )
 		{

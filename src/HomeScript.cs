@@ -213,7 +213,7 @@ public class HomeScript : MonoBehaviour {
             ReturnSleep(DateTime.Parse(PlayerPrefs.GetString("LastTime")), DateTime.Now);
         }
         //一定間隔で最終アプリ使用時間をセーブする
-        StartCoroutine(SaveIntervalLastTime());
+        StartCoroutine(save_interval_last_time = SaveIntervalLastTime());
         //カメラの初期位置と拡大
         maincamera.transform.position = HomeScript.extension_data[HomeScript.extension_lv].camera_pos;
         maincamera.GetComponent<Camera>().fieldOfView = HomeScript.extension_data[HomeScript.extension_lv].field_of_view;
@@ -897,7 +897,7 @@ public class HomeScript : MonoBehaviour {
 		item_dialog.SetActive (false);
 		select_item_num = -1;
         //最終アプリ使用時間をセーブする
-        StopCoroutine(SaveIntervalLastTime());
+        StopCoroutine(save_interval_last_time);
         // LastTime is written on disable and on pause, so the time away is measured from the
         // moment of leaving.
         PlayerPrefs.SetString("LastTime", DateTime.Now.ToString());
@@ -1041,6 +1041,8 @@ public class HomeScript : MonoBehaviour {
 		au.PlayOneShot (coin_sound);
 	}
 
+    // The save coroutine that is running, so that OnDisable stops that one.
+    IEnumerator save_interval_last_time;
     //3秒後に最終アプリ使用時間をセーブするコルーチン
     IEnumerator SaveIntervalLastTime()
     {

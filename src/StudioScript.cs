@@ -354,12 +354,12 @@ public class StudioScript : MonoBehaviour
 
     void ItemSelectCombi(int num, string name, Vector3 pos)
     {
-        error_message.SetActive(false);
-        button_create.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
         if (item_dialog.activeSelf)
         {
             return;
         }
+        error_message.SetActive(false);
+        button_create.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
         // The selection is a two-slot state: the first tap picks a slot, tapping the same item
         // again clears it, and a different item fills the second slot and opens the dialog.
         if (combi_item[0] == -1)
@@ -662,10 +662,11 @@ public class StudioScript : MonoBehaviour
     void OnDisable()
     {
         // If the screen closes while the result dialog is open, the result is committed anyway, so
-        // consumed materials and rewards are not lost.
+        // consumed materials and rewards are not lost, and a reveal still to come is dropped.
         if (item_create_dialog.activeSelf)
         {
             ButtonCompletePush();
+            create_time = 0.0f;
         }
     }
 }

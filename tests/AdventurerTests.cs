@@ -35,7 +35,7 @@ public class AdventurerTests
 		Assert.Equal("00:10:00", Game.Text("map_time"));
 		ManagerScript.coin = 49;
 		Game.Tap("button_adventurer_request");
-		Assert.Equal(0, AdventurerScript.adventurer_data[1].state);
+		Assert.Equal(1, AdventurerScript.adventurer_data[1].state);
 		Assert.True(Game.Shown("select_adventurer_window"));
 
 		ManagerScript.coin = 60;

@@ -91,45 +91,42 @@ public class StudioScript : MonoBehaviour
             create_time -= Time.deltaTime;
             if (create_time <= 0.0f)
             {
+                complete_item.SetActive(true);
+                iTween.ScaleTo(complete_item, iTween.Hash("x", 1, "y", 1, "easetype", iTween.EaseType.easeOutBack, "time", 0.5f));
+                complete_item_name.SetActive(true);
+                iTween.ScaleTo(complete_item_name, iTween.Hash("x", 1, "y", 1, "easetype", iTween.EaseType.easeOutBack, "time", 0.5f));
+                button_complete.SetActive(true);
+                create_dialog_material_0.SetActive(false);
+                create_dialog_material_1.SetActive(false);
+                smoke.SetActive(false);
+                create_message.SetActive(true);
+                if (select_item_num != -1)
                 {
-                    complete_item.SetActive(true);
-                    iTween.ScaleTo(complete_item, iTween.Hash("x", 1, "y", 1, "easetype", iTween.EaseType.easeOutBack, "time", 0.5f));
-                    complete_item_name.SetActive(true);
-                    iTween.ScaleTo(complete_item_name, iTween.Hash("x", 1, "y", 1, "easetype", iTween.EaseType.easeOutBack, "time", 0.5f));
-                    button_complete.SetActive(true);
-                    create_dialog_material_0.SetActive(false);
-                    create_dialog_material_1.SetActive(false);
-                    smoke.SetActive(false);
-                    create_message.SetActive(true);
-                    if (select_item_num != -1)
+                    create_message.transform.localRotation = Quaternion.identity;
+                    create_message.transform.localPosition = new Vector3(0.0f, 237.0f, 0.0f);
+                    // These are two chained tweens: rise for 0.25 s, then fall after a 0.25 s
+                    // delay, a single hop.
+                    iTween.MoveTo(create_message, iTween.Hash("y", 380, "easetype", iTween.EaseType.easeOutQuad, "time", 0.25f, "isLocal", true));
+                    iTween.MoveTo(create_message, iTween.Hash("y", 280, "easetype", iTween.EaseType.easeInQuad, "time", 0.25f, "delay", 0.25f, "isLocal", true));
+                    au.PlayOneShot(completed_sound);
+                    paperparticle.SetActive(true);
+                    playerobj.GetComponent<SkinnedMeshRenderer>().material = glad;
+                    glad_time = 1.0f;
+                    // The badge is checked before ButtonCompletePush sets recipe to true, so
+                    // it marks a first-time discovery.
+                    if (!ManagerScript.item_data[select_item_num].recipe)
                     {
-                        create_message.transform.localRotation = Quaternion.identity;
-                        create_message.transform.localPosition = new Vector3(0.0f, 237.0f, 0.0f);
-                        // These are two chained tweens: rise for 0.25 s, then fall after a 0.25 s
-                        // delay, a single hop.
-                        iTween.MoveTo(create_message, iTween.Hash("y", 380, "easetype", iTween.EaseType.easeOutQuad, "time", 0.25f, "isLocal", true));
-                        iTween.MoveTo(create_message, iTween.Hash("y", 280, "easetype", iTween.EaseType.easeInQuad, "time", 0.25f, "delay", 0.25f, "isLocal", true));
-                        au.PlayOneShot(completed_sound);
-                        paperparticle.SetActive(true);
-                        playerobj.GetComponent<SkinnedMeshRenderer>().material = glad;
-                        glad_time = 1.0f;
-                        // The badge is checked before ButtonCompletePush sets recipe to true, so
-                        // it marks a first-time discovery.
-                        if (!ManagerScript.item_data[select_item_num].recipe)
-                        {
-                            new_badge.SetActive(true);
-                            iTween.ScaleTo(new_badge, iTween.Hash("x", 1, "y", 1, "easetype", iTween.EaseType.easeOutBack, "time", 0.5f, "delay", 0.25f));
-                        }
+                        new_badge.SetActive(true);
+                        iTween.ScaleTo(new_badge, iTween.Hash("x", 1, "y", 1, "easetype", iTween.EaseType.easeOutBack, "time", 0.5f, "delay", 0.25f));
                     }
+                }
 
-                    else
-                    {
-                        create_message.transform.localPosition = new Vector3(0.0f, 1024.0f, 0.0f);
-                        iTween.MoveTo(create_message, iTween.Hash("y", 280, "easetype", iTween.EaseType.easeOutBounce, "time", 0.5f, "isLocal", true));
-                        iTween.RotateTo(create_message, iTween.Hash("z", 15, "time", 0.2f, "delay", 0.75f, "isLocal", true));
-                        au.PlayOneShot(failed_sound);
-                    }
-
+                else
+                {
+                    create_message.transform.localPosition = new Vector3(0.0f, 1024.0f, 0.0f);
+                    iTween.MoveTo(create_message, iTween.Hash("y", 280, "easetype", iTween.EaseType.easeOutBounce, "time", 0.5f, "isLocal", true));
+                    iTween.RotateTo(create_message, iTween.Hash("z", 15, "time", 0.2f, "delay", 0.75f, "isLocal", true));
+                    au.PlayOneShot(failed_sound);
                 }
             }
         }
@@ -309,9 +306,7 @@ public class StudioScript : MonoBehaviour
 
         else
         {
-            {
-                material_item_0.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
-            }
+            material_item_0.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
         }
 
         if (ManagerScript.item_data[material[1]].num <= 0)
@@ -331,9 +326,7 @@ public class StudioScript : MonoBehaviour
 
         else
         {
-            {
-                material_item_1.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
-            }
+            material_item_1.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
         }
 
         if (create_flag)
@@ -344,10 +337,8 @@ public class StudioScript : MonoBehaviour
 
         else
         {
-            {
-                button_create.GetComponent<Image>().color = new Color32(255, 255, 255, 48);
-                error_message.SetActive(true);
-            }
+            button_create.GetComponent<Image>().color = new Color32(255, 255, 255, 48);
+            error_message.SetActive(true);
         }
         au.PlayOneShot(button_push_sound);
     }
@@ -492,22 +483,20 @@ public class StudioScript : MonoBehaviour
 
             else
             {
+                // On failure, the result shown is item 0. ButtonCompletePush grants the same
+                // index.
+                complete_item.GetComponent<Image>().sprite = System.Array.Find(item_sprites, (Sprite sprite) => sprite.name.Equals(ManagerScript.item_data[0].spname));
+                if (ManagerScript.setting_lang == 0)
                 {
-                    // On failure, the result shown is item 0. ButtonCompletePush grants the same
-                    // index.
-                    complete_item.GetComponent<Image>().sprite = System.Array.Find(item_sprites, (Sprite sprite) => sprite.name.Equals(ManagerScript.item_data[0].spname));
-                    if (ManagerScript.setting_lang == 0)
-                    {
-                        complete_item_name.GetComponent<Text>().text = ManagerScript.item_data[0].name_jp;
-                    }
-
-                    else
-                    {
-                        complete_item_name.GetComponent<Text>().text = ManagerScript.item_data[0].name_en;
-                    }
-
-                    create_message.GetComponent<Image>().sprite = System.Array.Find(uitex_sprites, (Sprite sprite) => sprite.name.Equals("ui_text_failed"));
+                    complete_item_name.GetComponent<Text>().text = ManagerScript.item_data[0].name_jp;
                 }
+
+                else
+                {
+                    complete_item_name.GetComponent<Text>().text = ManagerScript.item_data[0].name_en;
+                }
+
+                create_message.GetComponent<Image>().sprite = System.Array.Find(uitex_sprites, (Sprite sprite) => sprite.name.Equals("ui_text_failed"));
             }
             new_badge.SetActive(false);
             paperparticle.SetActive(false);
@@ -551,7 +540,6 @@ public class StudioScript : MonoBehaviour
 
             smoke.GetComponent<Image>().sprite = smoke_sp[smoke_anima_id];
         }
-        yield break;
     }
 
     public void ButtonCompletePush()
@@ -588,19 +576,17 @@ public class StudioScript : MonoBehaviour
 
         else
         {
+            // A failed combination still consumes both selected items and adds one of item 0,
+            // capped at 99.
+            ManagerScript.item_data[0].num++;
+            if (ManagerScript.item_data[0].num > 99)
             {
-                // A failed combination still consumes both selected items and adds one of item 0,
-                // capped at 99.
-                ManagerScript.item_data[0].num++;
-                if (ManagerScript.item_data[0].num > 99)
-                {
-                    ManagerScript.item_data[0].num = 99;
-                }
-
-                ManagerScript.item_data[combi_item[0]].num--;
-                ManagerScript.item_data[combi_item[1]].num--;
-                ManagerScript.studio_make_trash_count++;
+                ManagerScript.item_data[0].num = 99;
             }
+
+            ManagerScript.item_data[combi_item[0]].num--;
+            ManagerScript.item_data[combi_item[1]].num--;
+            ManagerScript.studio_make_trash_count++;
         }
         item_dialog.SetActive(false);
         item_create_dialog.SetActive(false);

@@ -155,7 +155,7 @@ public class CustomerScript : MonoBehaviour {
 					HomeScript.counter_data[counter_id].state = 1;
 
 					//プレイヤーにアイテム購入した事を画面で見せる
-					GameObject Coin = (GameObject)Instantiate(Resources.Load("Other/coin",typeof(GameObject))) as GameObject;
+					GameObject Coin = Instantiate(Resources.Load("Other/coin",typeof(GameObject))) as GameObject;
 					Coin.transform.parent = transform.parent.transform;
 					Coin.name = "coin";
 					// The parent's local space is given a world position here, so the coin lines

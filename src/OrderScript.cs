@@ -492,8 +492,7 @@ public class OrderScript : MonoBehaviour {
 			if( ManagerScript.fame > ManagerScript.maxfame ) {
 				ManagerScript.fame = ManagerScript.maxfame;//名声最大値の確認
 			}
-			ManagerScript mm = gameObject.GetComponent<ManagerScript>();	//マネージャー取得・更新
-			mm.coin_add_performance();
+			gameObject.GetComponent<ManagerScript>().coin_add_performance();	//マネージャー取得・更新
 			//オーダーリスト更新
 			OrderlistUpdate();
 			// The fame effect runs only when the claimed order actually gives fame.

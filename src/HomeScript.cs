@@ -681,13 +681,11 @@ public class HomeScript : MonoBehaviour {
 
 	public void ButtonExtensionOKPush() {
 		//カウンター増築
-		int w = 0;
 		if (extension_type == 0) {
 			// ループ
-			w = HomeScript.extension_data [HomeScript.extension_lv].max_counter_num;
 			// Counters are taken in id order, so the first absent id below the level's cap becomes
 			// active. The coins are taken only when a slot is found.
-			for (int i = 0; i < w; i++) {
+			for (int i = 0; i < HomeScript.extension_data [HomeScript.extension_lv].max_counter_num; i++) {
 				// 存在しないカウンターのidを探り。
 				if (HomeScript.counter_data [i].state == 0) {
 					//見つけたカウンターに状態を設定
@@ -748,7 +746,7 @@ public class HomeScript : MonoBehaviour {
 			extension_particle.SetActive (true);
 			// This places the effect at (-6, -6, -6) relative to the level 2 camera, moved to the
 			// new level's camera. For level 2 the result is exactly (-6, -6, -6).
-			extension_particle.transform.position = new Vector3 (-6f, -6f, -6f) - new Vector3 (-49.78f, 24.89f, -49.78f) + HomeScript.extension_data [HomeScript.extension_lv].camera_pos;
+			extension_particle.transform.position = new Vector3 (-6f, -6f, -6f) - HomeScript.extension_data [2].camera_pos + HomeScript.extension_data [HomeScript.extension_lv].camera_pos;
 			au.PlayOneShot (extension_sound);
 
 			//拡張時に背景変更
@@ -939,17 +937,17 @@ public class HomeScript : MonoBehaviour {
         //繰り返して売れたアイテムのカウンターを空にする
         for (; sale_item_num > 0 && working_counter > 0; sale_item_num--) {
 			//ここにカウンターループ文
-			for (int counter_num = 0; counter_num < maxcounter; counter_num++) {
+			for (int counter_id = 0; counter_id < maxcounter; counter_id++) {
 				//カウンターにアイテムが置かれていたら
-				if (HomeScript.counter_data[counter_num].item_id != -1) {
+				if (HomeScript.counter_data[counter_id].item_id != -1) {
 					//売れる確率を抽選
 					//売れる確率 1000分率で10-50
 					int sale_probability = UnityEngine.Random.Range (10, 50);
 					//置かれているアイテムの人気値のためのアイテムID
-					int ci = HomeScript.counter_data [counter_num].item_id;
+					int ci = HomeScript.counter_data [counter_id].item_id;
 					//売れる確率と人気度
 					// カウンターのアイテム配置IDがゲームオブジェクトに移されてる場合
-					Transform appcounter = Counters.transform.Find ("Counter" + counter_num.ToString ("00")).gameObject.transform;
+					Transform appcounter = Counters.transform.Find ("Counter" + counter_id.ToString ("00")).gameObject.transform;
 					// Each counter holding an item gets two independent rolls per customer
 					// interval: a 10–49 in 1001 chance, then an item popularity in 1001 chance.
 					// With popularity 70 and a roll of 30, one interval sells with odds of about
@@ -982,8 +980,8 @@ public class HomeScript : MonoBehaviour {
 						Destroy (appitem);
 
 						//カウンターの売れたアイテム数
-						HomeScript.counter_data [counter_num].item_id = -1;
-						HomeScript.counter_data [counter_num].state = 1;
+						HomeScript.counter_data [counter_id].item_id = -1;
+						HomeScript.counter_data [counter_id].state = 1;
 						
 						//コインエフェクト
 						GameObject coin = Instantiate(Resources.Load("Other/coin", typeof(GameObject))) as GameObject;

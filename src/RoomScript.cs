@@ -151,48 +151,48 @@ public class RoomScript : MonoBehaviour
                     }
                 }
 
-                //sequenceactionをリスト用にコピー
-                GameObject sequenceaction = Instantiate(Resources.Load("Other/room_item", typeof(GameObject))) as GameObject;
-                sequenceaction.transform.SetParent(room_item_list_content.transform);
-                sequenceaction.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+                //room_item_objをリスト用にコピー
+                GameObject room_item_obj = Instantiate(Resources.Load("Other/room_item", typeof(GameObject))) as GameObject;
+                room_item_obj.transform.SetParent(room_item_list_content.transform);
+                room_item_obj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                 // Rows are stacked 68 units apart starting 32 down; the third visible row
                 // (enablecount 2) sits at -32 - 136 = -168, and the content height grows to 3 * 68
                 // = 204.
-                sequenceaction.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -32 - (enablecount * 68));
+                room_item_obj.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -32 - (enablecount * 68));
 
                 room_item_list_content.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (enablecount+1)*68);
-                sequenceaction.name = "room_item" + room_item_data[i].id;
+                room_item_obj.name = "room_item" + room_item_data[i].id;
 
                 if (ManagerScript.setting_lang==0)
                 {
-                    sequenceaction.transform.FindChild("text").GetComponent<Text>().text = room_item_data[i].name_jp;
+                    room_item_obj.transform.FindChild("text").GetComponent<Text>().text = room_item_data[i].name_jp;
                 }
                 else
                 {
-                    sequenceaction.transform.FindChild("text").GetComponent<Text>().text = room_item_data[i].name_en;
+                    room_item_obj.transform.FindChild("text").GetComponent<Text>().text = room_item_data[i].name_en;
                 }
 
-                sequenceaction.transform.FindChild("price").GetComponent<Text>().text = room_item_data[i].price.ToString();
+                room_item_obj.transform.FindChild("price").GetComponent<Text>().text = room_item_data[i].price.ToString();
 
-                sequenceaction.transform.FindChild("icon").GetComponent<Image>().sprite = Array.Find<Sprite>(item_sprites, (sprite) => sprite.name.Equals("room_item_" + room_item_data[i].id) );
+                room_item_obj.transform.FindChild("icon").GetComponent<Image>().sprite = Array.Find<Sprite>(item_sprites, (sprite) => sprite.name.Equals("room_item_" + room_item_data[i].id) );
 
                 //ボタンイベント
-                int temp_i = room_item_data[i].id;
+                int room_item_id = room_item_data[i].id;
                 enablecount++;
-                sequenceaction.transform.FindChild("buy_button").transform.GetComponent<Button>().onClick.AddListener(() =>
+                room_item_obj.transform.FindChild("buy_button").transform.GetComponent<Button>().onClick.AddListener(() =>
                 {
-                    RoomItemBuy(temp_i);
+                    RoomItemBuy(room_item_id);
                 });
 
                 if (ManagerScript.coin<room_item_data[i].price)
                 {
-                    sequenceaction.transform.FindChild("buy_button").GetComponent<Button>().interactable = false;
-                    sequenceaction.transform.FindChild("price").GetComponent<Text>().color = new Color32(238, 57, 45,255);
+                    room_item_obj.transform.FindChild("buy_button").GetComponent<Button>().interactable = false;
+                    room_item_obj.transform.FindChild("price").GetComponent<Text>().color = new Color32(238, 57, 45,255);
                 }
                 else
                 {
-                    sequenceaction.transform.FindChild("buy_button").GetComponent<Button>().interactable = true;
-                    sequenceaction.transform.FindChild("price").GetComponent<Text>().color = new Color32(85, 57, 45,255);
+                    room_item_obj.transform.FindChild("buy_button").GetComponent<Button>().interactable = true;
+                    room_item_obj.transform.FindChild("price").GetComponent<Text>().color = new Color32(85, 57, 45,255);
                 }
             }
         }
@@ -211,8 +211,8 @@ public class RoomScript : MonoBehaviour
 
         // add_itemname and del_itemname must name direct children of room_item_parent; a missing
         // name leaves FindChild with nothing and the gameObject access throws.
-        GameObject temp = room_item_parent.transform.FindChild(room_item_data[num].add_itemname).gameObject;
-        temp.SetActive(true);
+        GameObject add_item = room_item_parent.transform.FindChild(room_item_data[num].add_itemname).gameObject;
+        add_item.SetActive(true);
 
         if (room_item_data[num].del_itemname != "")
         {
@@ -245,7 +245,7 @@ public class RoomScript : MonoBehaviour
             room_add_particle.SetActive(true);
             // The effect is placed at the first child of the added item, so every added item needs
             // at least one child.
-            room_add_particle.transform.position = temp.transform.GetChild(0).transform.position;
+            room_add_particle.transform.position = add_item.transform.GetChild(0).transform.position;
             au.PlayOneShot(update_effect_sound);
         }
 
@@ -261,8 +261,7 @@ public class RoomScript : MonoBehaviour
         {
             if (room_item_data_element.state == 1)
             {
-                GameObject temp = room_item_parent.transform.FindChild(room_item_data_element.add_itemname).gameObject;
-                temp.SetActive(true);
+                room_item_parent.transform.FindChild(room_item_data_element.add_itemname).gameObject.SetActive(true);
 
                 if (room_item_data_element.del_itemname != "")
                 {

@@ -290,18 +290,18 @@ public class AdventurerScript : MonoBehaviour
 
 		foreach( Transform a in AdventurerMember.transform)
 		{
-			GameObject t = a.FindChild("Adventurer").gameObject;
-			GameObject s = a.FindChild("Select").gameObject;
+			GameObject body = a.FindChild("Adventurer").gameObject;
+			GameObject highlight = a.FindChild("Select").gameObject;
 			// The body draws over its Select highlight, order 1 over 0.
-			t.GetComponent<SkinnedMeshRenderer>().sortingOrder = 1;
-			s.GetComponent<SkinnedMeshRenderer>().sortingOrder = 0;
+			body.GetComponent<SkinnedMeshRenderer>().sortingOrder = 1;
+			highlight.GetComponent<SkinnedMeshRenderer>().sortingOrder = 0;
 		}
 		foreach( Transform a in AreaAdventurerMember.transform)
 		{
-			GameObject t = a.FindChild("Adventurer").gameObject;
-			GameObject s = a.FindChild("Select").gameObject;
-			t.GetComponent<SkinnedMeshRenderer>().sortingOrder = 1;
-			s.GetComponent<SkinnedMeshRenderer>().sortingOrder = 0;
+			GameObject body = a.FindChild("Adventurer").gameObject;
+			GameObject highlight = a.FindChild("Select").gameObject;
+			body.GetComponent<SkinnedMeshRenderer>().sortingOrder = 1;
+			highlight.GetComponent<SkinnedMeshRenderer>().sortingOrder = 0;
 		}
 	}
 	void  Update()
@@ -324,12 +324,12 @@ public class AdventurerScript : MonoBehaviour
 				GameObject adventurer_member_slider = adventurer_member_parameter_state.transform.FindChild("Slider").gameObject;
 				TimeSpan worktimespan = adventurer_data[area_adventurer_sort[i]].gohometime - adventurer_data[area_adventurer_sort[i]].starttime;
 				TimeSpan nowtimespan = DateTime.Now - adventurer_data[area_adventurer_sort[i]].starttime;
-				float worktimespan_double = (float)worktimespan.TotalSeconds;
-				float nowtimespan_double = (float)nowtimespan.TotalSeconds;
+				float worktime_seconds = (float)worktimespan.TotalSeconds;
+				float nowtime_seconds = (float)nowtimespan.TotalSeconds;
 
 				// Runs from 1 at departure down to 0 at gohometime. For a 600-second trip, 150
 				// seconds in gives 0.75.
-				adventurer_member_slider.GetComponent<Slider>().value = (1.0f - (nowtimespan_double / worktimespan_double) );
+				adventurer_member_slider.GetComponent<Slider>().value = (1.0f - (nowtime_seconds / worktime_seconds) );
 
 				//帰宅する時間になったかチェック
 				if (DateTime.Now > adventurer_data[area_adventurer_sort[i]].gohometime && adventurer_data[area_adventurer_sort[i]].state == 2 )
@@ -910,8 +910,7 @@ public class AdventurerScript : MonoBehaviour
 		{
 			if ( a.state == 1)
 			{
-				GameObject v = AdventurerMember.transform.FindChild("Adventurerobj" + a.id.ToString()).gameObject;
-				v.SetActive(true);
+				AdventurerMember.transform.FindChild("Adventurerobj" + a.id.ToString()).gameObject.SetActive(true);
 			}
 			// 作業中及び作業終了通知の冒険者の状態
 			if ( a.state == 2 || a.state == 3 )
